@@ -59,6 +59,7 @@ namespace Test
             _currentPointer = temp;
             this._nodesCount++;
             this.IsLastUriReached = true;
+            this.IsFirstUriReached = false;
             return;
         }
 
