@@ -136,8 +136,8 @@ namespace Test
         }
 
         /// <summary>
-        /// The title is written to the selected tab, not to the tab that owns the sender, so a
-        /// background tab that finishes loading renames whichever tab is in front.
+        /// The title is written to the tab whose WindowsFormsHost holds the sender, so a background
+        /// tab that finishes loading renames only itself.
         /// </summary>
         private void Browser_DocumentTitleChanged(object sender, EventArgs e)
         {
@@ -145,7 +145,8 @@ namespace Test
             if (browser == null)
                 return;
 
-            var currentTab = this.tabControl.SelectedItem as Wpf.Controls.TabItem;
+            var currentTab = this.tabControl.Items.OfType<Wpf.Controls.TabItem>().FirstOrDefault(tab =>
+                tab.Content is System.Windows.Forms.Integration.WindowsFormsHost host && host.Child == browser);
             if (currentTab != null)
                 currentTab.Header = browser.DocumentTitle;
         }
@@ -301,7 +302,7 @@ namespace Test
             try
             {
                 // Swipe left means "back" while the address box has focus, and "previous tab"
-                // otherwise. On a tab with no page loaded it falls back to switching tabs.
+                // otherwise. With no tab selected or no page loaded it falls back to switching tabs.
                 if (label == PXCMGesture.Gesture.Label.LABEL_NAV_SWIPE_LEFT)
                 {
                     this.tabControl.Dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Normal, new Action(() =>
@@ -309,9 +310,7 @@ namespace Test
                         if (this.textBox.IsFocused)
                         {
                             var webBrowser = GetCurrentWebBrowser();
-                            // GetCurrentWebBrowser can return null here, for example when no tab
-                            // is selected.
-                            if (webBrowser.Url == null)
+                            if (webBrowser == null || webBrowser.Url == null)
                             {
                                 int selectIndex = this.tabControl.SelectedIndex;
                                 if (selectIndex > -1)
@@ -354,17 +353,15 @@ namespace Test
                         if (this.textBox.IsFocused)
                         {
                             var webBrowser = GetCurrentWebBrowser();
-                            if (webBrowser.Url == null)
+                            if (webBrowser == null || webBrowser.Url == null)
                             {
                                 int selectIndex = this.tabControl.SelectedIndex;
-                                // SelectedIndex is at most Count - 1, so this test always passes.
-                                // The clamp below only catches an index beyond Count, so from the
-                                // last tab of 3 (index 2) the value becomes 3 and is assigned as
-                                // it is.
+                                // Clamped at the last tab, so swiping right on it stays there and
+                                // never wraps around.
                                 if (selectIndex < this.tabControl.Items.Count)
                                 {
                                     selectIndex = selectIndex + 1;
-                                    if (selectIndex > this.tabControl.Items.Count)
+                                    if (selectIndex > this.tabControl.Items.Count - 1)
                                         selectIndex = this.tabControl.Items.Count - 1;
 
                                     this.tabControl.SelectedIndex = selectIndex;
@@ -383,7 +380,7 @@ namespace Test
                             if (selectIndex < this.tabControl.Items.Count)
                             {
                                 selectIndex = selectIndex + 1;
-                                if (selectIndex > this.tabControl.Items.Count)
+                                if (selectIndex > this.tabControl.Items.Count - 1)
                                     selectIndex = this.tabControl.Items.Count - 1;
 
                                 this.tabControl.SelectedIndex = selectIndex;
@@ -561,7 +558,7 @@ namespace Test
                                     if (selectIndex < this.tabControl.Items.Count)
                                     {
                                         selectIndex = selectIndex + 1;
-                                        if (selectIndex > this.tabControl.Items.Count)
+                                        if (selectIndex > this.tabControl.Items.Count - 1)
                                             selectIndex = this.tabControl.Items.Count - 1;
 
                                         this.tabControl.SelectedIndex = selectIndex;
