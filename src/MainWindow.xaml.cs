@@ -162,7 +162,8 @@ namespace Test
             if (browser == null)
                 return;
 
-            this.textBox.Text = browser.Url.ToString();
+            if (browser == this.GetCurrentWebBrowser())
+                this.textBox.Text = browser.Url.ToString();
 
             if (!string.IsNullOrEmpty(browser.Url.AbsoluteUri))
                 btnRefStopSearch.IsEnabled = true;
