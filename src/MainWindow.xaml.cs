@@ -211,12 +211,11 @@ namespace Test
             if (tabItem == null)
                 return null;
 
-            var tabControl = tabItem.Content as System.Windows.Forms.Integration.WindowsFormsHost;
-            if (tabControl == null)
+            var host = tabItem.Content as System.Windows.Forms.Integration.WindowsFormsHost;
+            if (host == null)
                 return null;
 
-            var browser = tabControl.Child as System.Windows.Forms.WebBrowser;
-            return browser;
+            return host.Child as System.Windows.Forms.WebBrowser;
         }
 
         private void TextBox_GotFocus(object sender, RoutedEventArgs e)
